@@ -1,0 +1,18 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Ink;
+using System.Windows.Media.Animation;
+
+namespace VS2ThemeEditor
+{
+    public partial class HelpView : UserControl
+    {
+        /// <summary>
+        /// Only loads the XAML. The layout has no content or bindings.
+        /// </summary>
+        public HelpView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Ink;
+using System.Windows.Media.Animation;
+
+namespace VS2ThemeEditor
+{
+    public partial class IOWorkingView : UserControl
+    {
+        /// <summary>
+        /// Caliburn.Micro binds the DisplayText TextBlock to the view model by name.
+        /// </summary>
+        public IOWorkingView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Ink;
+using System.Windows.Media.Animation;
+
+namespace VS2ThemeEditor
+{
+    public partial class MainPage : UserControl
+    {
+        public MainPage()
+        {
+            // Loads MainPage.xaml; LayoutRoot stays null until this call runs.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Ink;
+using System.Windows.Media.Animation;
+
+namespace VS2ThemeEditor
+{
+	public partial class ShellView : UserControl
+	{
+        /// <summary>
+        /// Caliburn.Micro binds the buttons and lists to view model members by x:Name.
+        /// </summary>
+        public ShellView()
+		{
+			this.InitializeComponent();
+		}
+	}
+}

@@ -1,0 +1,19 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media.Animation;
+using VS2ThemeEditor.PatientSystem;
+using VS2ThemeEditor.PatientSystem.States;
+
+namespace VS2ThemeEditor.StateEdit
+{
+    public partial class BreathingPattern : StateEditView
+    {
+        /// <summary>
+        /// Builds the XAML tree; this panel's layout declares no input controls.
+        /// </summary>
+        public BreathingPattern()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media.Animation;
+using VS2ThemeEditor.PatientSystem;
+using VS2ThemeEditor.PatientSystem.States;
+using System.Net.NetworkInformation;
+
+namespace VS2ThemeEditor.StateEdit
+{
+    public partial class Fontanelle : StateEditView
+    {
+        public Fontanelle()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Sets a default of 1 only when unset, so reloading keeps edits. A DataContext other than
+        /// StateEditViewModel throws here.
+        /// </summary>
+        private void StateEditView_Loaded(object sender, RoutedEventArgs e)
+        {
+            // Null means the scenario state has no value yet.
+            if ((DataContext as StateEditViewModel).CurrentState.Fontanelle == null)
+                (DataContext as StateEditViewModel).CurrentState.Fontanelle = 1;
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media.Animation;
+using VS2ThemeEditor.PatientSystem;
+using VS2ThemeEditor.PatientSystem.States;
+using System.Net.NetworkInformation;
+
+namespace VS2ThemeEditor.StateEdit
+{
+    public partial class OpeningBreathsCount : StateEditView
+    {
+        /// <summary>
+        /// Builds the XAML tree; this panel's layout declares no input controls yet.
+        /// </summary>
+        public OpeningBreathsCount()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Ink;
+using System.Windows.Media.Animation;
+
+namespace VS2ThemeEditor
+{
+    public partial class UpdateView : UserControl
+    {
+        /// <summary>
+        /// Caliburn.Micro binds DisplayText and the Commit button to UpdateViewModel by name.
+        /// </summary>
+        public UpdateView()
+        {
+            InitializeComponent();
+        }
+    }
+}
