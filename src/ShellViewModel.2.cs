@@ -10,7 +10,6 @@ using System.Windows.Controls;
 using System.Xml.Serialization;
 using System.IO;
 using System.Windows;
-using System.Windows.Documents;
 using System.Windows.Media;
 using WaveMSS;
 

@@ -11,8 +11,6 @@ namespace VS2ThemeEditor
     using System.Windows.Controls;
     using System.Windows.Media;
 
-    using System.Windows.Resources;
-    using System.Windows.Media.Animation;
     using System.Windows.Threading;
 
     public partial class ShellViewModel : Screen

@@ -4,7 +4,6 @@ using System.ComponentModel.Composition;
 using VS2ThemeEditor.Model;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Browser;
 using System.Security;
 
 

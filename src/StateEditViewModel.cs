@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Windows.Documents;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Reflection;
@@ -440,7 +439,7 @@ namespace VS2ThemeEditor
                 // Copying onto the original keeps the same State instance that other code refers
                 // to.
                 CopyProperties(CurrentState, _origState);
-                TryClose();
+                TryCloseAsync();
             }
 
         }
@@ -449,7 +448,7 @@ namespace VS2ThemeEditor
             if (IsActive)
             {
                 // The clone is discarded and the original is not touched here.
-                TryClose();
+                TryCloseAsync();
             }
         }
         /// <summary>
@@ -487,7 +486,7 @@ namespace VS2ThemeEditor
                         }
                     }
                 }
-                TryClose();
+                TryCloseAsync();
             }
 
         }

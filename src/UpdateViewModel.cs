@@ -21,7 +21,7 @@ namespace VS2ThemeEditor
 
         public void Commit()
         {
-            this.TryClose();
+            this.TryCloseAsync();
         }
 
         #endregion

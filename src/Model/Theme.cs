@@ -1,4 +1,3 @@
-using VS2ThemeEditor.Utility;
 using System.Collections.ObjectModel;
 using Caliburn.Micro;
 using System.Collections.Specialized;
