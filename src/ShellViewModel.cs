@@ -17,7 +17,7 @@ using System.ComponentModel;
 namespace VS2ThemeEditor
 {
 	[Export(typeof(IShell))]
-	public partial class ShellViewModel : Screen
+	public partial class ShellViewModel : Screen, IShell
 	{
 		private Theme _currentTheme;
 
