@@ -442,7 +442,7 @@ namespace VS2ThemeEditor
                 dynamic newItem = o1.Clone();
                 // The copy's name is adjusted against the existing items before insertion, so it
                 // differs from the original's name.
-                newItem.Name = IncreaseCountOnName(newItem.Name, items);
+                newItem.Name = IncreaseCountOnName(items, newItem.Name);
                 items.Add(newItem);
                 // Selecting the copy makes it the item shown for editing right away.
                 listBox.SelectedItem = newItem;
