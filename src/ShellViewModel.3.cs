@@ -56,7 +56,7 @@ namespace VS2ThemeEditor
                         int selectedIndex = lb.SelectedIndex;
                         // Dynamic, so any ItemsSource with a Remove method works.
                         dynamic collection = lb.ItemsSource;
-                        collection.Remove(o1);
+                        collection.Remove((dynamic)o1);
 
                         if (lb.Items.Count > 0)
                         {
