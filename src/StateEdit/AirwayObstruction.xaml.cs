@@ -8,6 +8,7 @@ namespace VS2ThemeEditor.StateEdit
     {
         public AirwayObstruction()
         {
+            InitializeComponent();
         }
     }
 }
