@@ -136,8 +136,8 @@ namespace VS2ThemeEditor
                     vm.DisplayName = "Exhale CO2";
                     break;
                 case "BowelSound":
-                    vm = new StateEditViewModel(CurrentTheme.ActiveWaitingState, new List<string>() { "BowelSound", "BowelSoundVolume", "BowelSoundUpperLeft", "BowelSoundUpperLeftVolum", 
-                        "BowelSoundUpperRight", "BowelSoundUpperRightVolum", "BowelSoundLowerLeft", "BowelSoundLowerLeftVolum", "BowelSoundLowerRight", "BowelSoundLowerRightVolum"});
+                    vm = new StateEditViewModel(CurrentTheme.ActiveWaitingState, new List<string>() { "BowelSound", "BowelSoundVolume", "BowelSoundUpperLeft", "BowelSoundUpperLeftVolume", 
+                        "BowelSoundUpperRight", "BowelSoundUpperRightVolume", "BowelSoundLowerLeft", "BowelSoundLowerLeftVolume", "BowelSoundLowerRight", "BowelSoundLowerRightVolume"});
                     vm.DisplayName = "Bowel sound";
                     break;
                 case "MuscleTone":
