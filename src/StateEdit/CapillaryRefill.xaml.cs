@@ -7,8 +7,8 @@ namespace VS2ThemeEditor.StateEdit
     public partial class CapillaryRefill : StateEditView
     {
         /// <summary>
-        /// Caliburn.Micro binds sliders by name, so CurrentState_X_Seconds targets
-        /// CurrentState.X.Seconds.
+        /// Caliburn.Micro splits names on '_', so CurrentState_X_Seconds would target
+        /// CurrentState.X.Seconds; the sliders bind CurrentState.X_Seconds explicitly.
         /// </summary>
         public CapillaryRefill()
         {
