@@ -74,6 +74,9 @@ static class Program
         object model = Target;
         object title = window != null ? window.Title : (model as Caliburn.Micro.IHaveDisplayName)?.DisplayName;
         Console.WriteLine("== " + title + " ==");
+        // A view that Caliburn could not find is a text that says so.
+        if (window != null && window.Content is TextBlock missing)
+            Console.WriteLine(missing.Text);
         var actions = model.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)
             .Where(m => !m.IsSpecialName).Select(m => m.Name).Distinct();
         Console.WriteLine("actions: " + string.Join(", ", actions));
