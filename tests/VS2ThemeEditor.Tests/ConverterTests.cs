@@ -155,7 +155,7 @@ namespace VS2ThemeEditor.Tests
         public void ElideRemovesMiddleCharactersUntilTheTextAndDotsFit()
         {
             ElideTextConverter c = new ElideTextConverter();
-            string fits = "abc";
+            object fits = 123;
             Assert.Same(fits, To(c, fits, "21"));
             Assert.Equal("abc...ij", To(c, "abcdefghij", "56"));
         }
