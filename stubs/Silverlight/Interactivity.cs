@@ -5,7 +5,8 @@ using System.Collections.Generic;
 
 namespace System.Windows.Interactivity
 {
-    public abstract class Behavior<T> : DependencyObject where T : DependencyObject
+    /// <summary>What behaviours and triggers share: the element they are attached to.</summary>
+    public abstract class AttachedObject<T> : DependencyObject where T : DependencyObject
     {
         protected T AssociatedObject { get; private set; }
 
@@ -28,6 +29,10 @@ namespace System.Windows.Interactivity
         protected virtual void OnDetaching()
         {
         }
+    }
+
+    public abstract class Behavior<T> : AttachedObject<T> where T : DependencyObject
+    {
     }
 
     public abstract class TriggerAction : DependencyObject
@@ -35,31 +40,9 @@ namespace System.Windows.Interactivity
         public abstract void Invoke(object parameter);
     }
 
-    public abstract class TriggerBase<T> : DependencyObject where T : DependencyObject
+    public abstract class TriggerBase<T> : AttachedObject<T> where T : DependencyObject
     {
-        protected T AssociatedObject { get; private set; }
-
         public List<TriggerAction> Actions { get; } = new List<TriggerAction>();
-
-        public void Attach(DependencyObject dependencyObject)
-        {
-            AssociatedObject = (T)dependencyObject;
-            OnAttached();
-        }
-
-        public void Detach()
-        {
-            OnDetaching();
-            AssociatedObject = null;
-        }
-
-        protected virtual void OnAttached()
-        {
-        }
-
-        protected virtual void OnDetaching()
-        {
-        }
 
         protected void InvokeActions(object parameter)
         {
