@@ -1,5 +1,6 @@
 // Stand-in for the browser plug-in and Caliburn.Micro's view layer, in text. It creates the App as
-// the plug-in would and raises Startup, then reads commands from standard input until "quit":
+// the plug-in would and raises Startup, prints each screen shown (again when a closing dialog
+// uncovers it) with its actions, then reads commands from standard input until "quit":
 //   Action or Action(arg, ...)   calls the target's method, as a button's Message.Attach would
 //   Path = value                 sets a bound property
 //   Path                         prints a value; a collection prints one line per item
@@ -23,7 +24,7 @@ static class Program
     // elements by name.
     static readonly Dictionary<object, ListBox> lists = new Dictionary<object, ListBox>();
     static readonly Dictionary<string, MediaElement> mediaElements = new Dictionary<string, MediaElement>();
-    static readonly HashSet<object> shown = new HashSet<object>();
+    static object shown;
 
     static void Main()
     {
@@ -69,8 +70,9 @@ static class Program
     {
         ChildWindow window = ChildWindow.OpenWindows.LastOrDefault();
         object screen = (object)window ?? Application.Current.RootVisual;
-        if (screen == null || !shown.Add(screen))
+        if (screen == null || screen == shown)
             return;
+        shown = screen;
         object model = Target;
         object title = window != null ? window.Title : (model as Caliburn.Micro.IHaveDisplayName)?.DisplayName;
         Console.WriteLine("== " + title + " ==");
