@@ -146,7 +146,11 @@ namespace System.Windows.Controls
         public int SelectedIndex
         {
             get { return _selectedItem == null ? -1 : Items.IndexOf(_selectedItem); }
-            set { _selectedItem = value >= 0 && value < Items.Count ? Items[value] : null; }
+            set
+            {
+                IList<object> items = Items;
+                _selectedItem = value >= 0 && value < items.Count ? items[value] : null;
+            }
         }
 
         // Host and tests only: the element that shows this item inside the list.
