@@ -1,12 +1,16 @@
 // Stand-in for Silverlight's System.Windows.Controls (and the ChildWindow of its SDK): the controls
 // the editor uses, with the members it calls. Nothing is drawn: InitializeComponent, which the
-// XAML compiler generates in Silverlight, loads nothing here; ChildWindow.OpenWindows and
-// ListBox.ContainerFromItem let the host and tests see what is shown and reach an item's element.
+// XAML compiler generates in Silverlight, only connects the events that the root of the view's
+// XAML names to the view's methods of those names; a window raises Loaded, on itself and on its
+// content, when it is shown. ChildWindow.OpenWindows and ListBox.ContainerFromItem let the host
+// and tests see what is shown and reach an item's element.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media;
 using System.Xml.Linq;
@@ -26,8 +30,47 @@ namespace System.Windows.Controls
             return true;
         }
 
+        // The root of each embedded XAML by its x:Class, read once per assembly.
+        private static readonly Dictionary<Assembly, Dictionary<string, XElement>> _classRoots = new Dictionary<Assembly, Dictionary<string, XElement>>();
+
+        /// <summary>
+        /// Connects each attribute of the root of the XAML whose x:Class is this type that names an
+        /// event of the type to this instance's method of that name, as the generated method does.
+        /// </summary>
         protected void InitializeComponent()
         {
+            Type type = GetType();
+            XElement root;
+            if (!ClassRoots(type.Assembly).TryGetValue(type.FullName, out root))
+                return;
+            foreach (XAttribute attribute in root.Attributes().Where(a => a.Name.Namespace == XNamespace.None))
+            {
+                EventInfo handled = type.GetEvent(attribute.Name.LocalName);
+                if (handled == null)
+                    continue;
+                MethodInfo handler = type.GetMethod(attribute.Value, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                handled.AddEventHandler(this, Delegate.CreateDelegate(handled.EventHandlerType, this, handler));
+            }
+        }
+
+        private static Dictionary<string, XElement> ClassRoots(Assembly assembly)
+        {
+            Dictionary<string, XElement> roots;
+            if (_classRoots.TryGetValue(assembly, out roots))
+                return roots;
+            roots = new Dictionary<string, XElement>();
+            foreach (string name in assembly.GetManifestResourceNames().Where(n => n.EndsWith(".xaml")))
+            {
+                using (Stream stream = assembly.GetManifestResourceStream(name))
+                {
+                    XElement root = XDocument.Load(stream).Root;
+                    string className = (string)root.Attribute(ResourceDictionary.Xaml + "Class");
+                    if (className != null)
+                        roots[className] = root;
+                }
+            }
+            _classRoots[assembly] = roots;
+            return roots;
         }
     }
 
@@ -94,9 +137,13 @@ namespace System.Windows.Controls
 
         public event EventHandler Closed;
 
+        /// <summary>Showing the window loads it and its content.</summary>
         public void Show()
         {
             _openWindows.Add(this);
+            RaiseLoaded();
+            if (Content is FrameworkElement content)
+                content.RaiseLoaded();
         }
 
         public void Close()

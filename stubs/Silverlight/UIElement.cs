@@ -1,7 +1,8 @@
 // Stand-in for Silverlight's element tree in System.Windows: DependencyObject, UIElement and
 // FrameworkElement with the members the editor calls, the value types and event arguments they
 // use. No renderer runs here, so sizes change only when Resize is called (as the host and tests
-// play a layout pass) or Height is set; RaiseKeyDown and RaiseMouseLeftButtonDown play the user.
+// play a layout pass) or Height is set; Loaded is raised by a window being shown; RaiseKeyDown and
+// RaiseMouseLeftButtonDown play the user.
 using System;
 using System.Windows.Input;
 using System.Windows.Media;
@@ -137,6 +138,14 @@ namespace System.Windows
         }
 
         public event SizeChangedEventHandler SizeChanged;
+
+        public event RoutedEventHandler Loaded;
+
+        internal void RaiseLoaded()
+        {
+            if (Loaded != null)
+                Loaded(this, new RoutedEventArgs());
+        }
 
         /// <summary>
         /// No layout runs here, so every element sits at its parent's origin and the transform

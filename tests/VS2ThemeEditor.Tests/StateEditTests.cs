@@ -32,6 +32,17 @@ namespace VS2ThemeEditor.Tests
         }
 
         [Fact]
+        public void TheViewsLoadedHandlerGivesAnUnsetValueOne()
+        {
+            ShellViewModel shell = Editor.StartWithTheme(8);
+            State active = shell.CurrentTheme.ActiveWaitingState;
+            Assert.Null(active.EnlargedLiver);
+
+            Edit(shell, "EnlargedLiver").Commit();
+            Assert.Equal(1, active.EnlargedLiver);
+        }
+
+        [Fact]
         public void EscapeCancelsThroughTheTemplateRootAndLeavesTheStateAsItWas()
         {
             ShellViewModel shell = Editor.StartWithTheme(1);
