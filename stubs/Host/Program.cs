@@ -1,8 +1,10 @@
 // Stand-in for the browser plug-in and Caliburn.Micro's view layer, in text. It creates the App as
 // the plug-in would and raises Startup, prints each screen shown (again when a closing dialog
 // uncovers it) with its actions, then reads commands from standard input until "quit":
-//   Action or Action(arg, ...)   calls the target's method, as a button's Message.Attach would
-//   Path = value                 sets a bound property
+//   Action or Action(arg, ...)   calls the target's method, as a button's Message.Attach would,
+//                                unless its guard (the bool property Can<Action>) is false
+//   Path = value                 sets a bound property; Path = Collection[i] sets it to that item,
+//                                as a list's selection binding does
 //   Path                         prints a value; a collection prints one line per item
 // The target is the newest open dialog's model, else the root view model. Dialog answers are read
 // from the same input. After each line the dispatcher runs until idle.
@@ -106,6 +108,13 @@ static class Program
     static void Invoke(string name, List<string> arguments)
     {
         object target = Target;
+        // Caliburn disables the button of an action whose guard is false.
+        PropertyInfo guard = target.GetType().GetProperty("Can" + name);
+        if (guard != null && guard.PropertyType == typeof(bool) && !(bool)guard.GetValue(target))
+        {
+            Console.WriteLine(name + " is not enabled");
+            return;
+        }
         MethodInfo method = target.GetType().GetMethods()
             .FirstOrDefault(m => m.Name == name && (m.GetParameters().Length == arguments.Count || m.GetParameters().Length == arguments.Count + 1));
         if (method == null)
@@ -188,7 +197,11 @@ static class Program
         PropertyInfo property = owner?.GetType().GetProperty(name);
         if (property == null || !property.CanWrite)
             throw new InvalidOperationException("no settable property " + path);
-        property.SetValue(owner, ConvertText(text, property.PropertyType));
+        Match item = Regex.Match(text, @"^(.+)\[(\d+)\]$");
+        object value = item.Success
+            ? ((IEnumerable)Resolve(Target, item.Groups[1].Value)).Cast<object>().ElementAt(int.Parse(item.Groups[2].Value))
+            : ConvertText(text, property.PropertyType);
+        property.SetValue(owner, value);
     }
 
     static object ConvertText(string text, Type type)
