@@ -197,10 +197,8 @@ static class Program
         PropertyInfo property = owner?.GetType().GetProperty(name);
         if (property == null || !property.CanWrite)
             throw new InvalidOperationException("no settable property " + path);
-        Match item = Regex.Match(text, @"^(.+)\[(\d+)\]$");
-        object value = item.Success
-            ? ((IEnumerable)Resolve(Target, item.Groups[1].Value)).Cast<object>().ElementAt(int.Parse(item.Groups[2].Value))
-            : ConvertText(text, property.PropertyType);
+        // Collection[i]: the item, as a list's selection binding sets it.
+        object value = Regex.IsMatch(text, @"\[\d+\]$") ? Resolve(Target, text) : ConvertText(text, property.PropertyType);
         property.SetValue(owner, value);
     }
 
