@@ -8,7 +8,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Controls.Primitives;
@@ -61,13 +60,10 @@ namespace System.Windows.Controls
             roots = new Dictionary<string, XElement>();
             foreach (string name in assembly.GetManifestResourceNames().Where(n => n.EndsWith(".xaml")))
             {
-                using (Stream stream = assembly.GetManifestResourceStream(name))
-                {
-                    XElement root = XDocument.Load(stream).Root;
-                    string className = (string)root.Attribute(ResourceDictionary.Xaml + "Class");
-                    if (className != null)
-                        roots[className] = root;
-                }
+                XElement root = ResourceDictionary.Read(assembly, name);
+                string className = (string)root.Attribute(ResourceDictionary.Xaml + "Class");
+                if (className != null)
+                    roots[className] = root;
             }
             _classRoots[assembly] = roots;
             return roots;

@@ -42,13 +42,17 @@ namespace System.Windows
             if (parts.Length != 2)
                 throw new ArgumentException("Not a component resource: " + source.OriginalString);
             Assembly assembly = Assembly.Load(parts[0]);
-            string name = parts[0] + "." + parts[1].Replace('/', '.');
-            using (Stream stream = assembly.GetManifestResourceStream(name))
-            {
-                if (stream == null)
-                    throw new IOException("Cannot find resource " + source.OriginalString);
-                return XDocument.Load(stream).Root;
-            }
+            XElement root = Read(assembly, parts[0] + "." + parts[1].Replace('/', '.'));
+            if (root == null)
+                throw new IOException("Cannot find resource " + source.OriginalString);
+            return root;
+        }
+
+        /// <summary>The root of the XAML embedded under that name, or null when there is none.</summary>
+        internal static XElement Read(Assembly assembly, string resourceName)
+        {
+            using (Stream stream = assembly.GetManifestResourceStream(resourceName))
+                return stream == null ? null : XDocument.Load(stream).Root;
         }
 
         /// <summary>Creates the element that a XAML element names, with its x:Name.</summary>
