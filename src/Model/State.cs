@@ -2613,7 +2613,7 @@ namespace VS2ThemeEditor.Model
             }
             else if ((LeftLungSound != null) && (LeftLungSound == LungSoundLeftAnteriorLower) && (LeftLungSound == LungSoundLeftAnteriorUpper) && (LeftLungSound == LungSoundLeftPosteriorLower) && (LeftLungSound == LungSoundLeftPosteriorUpper) &&
                 (LeftLungSoundVolume == LungSoundVolumeLeftAnteriorLower) && (LeftLungSoundVolume == LungSoundVolumeLeftAnteriorUpper) && (LeftLungSoundVolume == LungSoundVolumeLeftPosteriorLower) && (LeftLungSoundVolume == LungSoundVolumeLeftPosteriorUpper) &&
-                (RightLungSound == LungSoundRightAnteriorLower) && (RightLungSound == LungSoundRightAnteriorUpper) && (RightLungSound == LungSoundRightPosteriorLower) && (RightLungSound == LungSoundRightPosteriorUpper) &&
+                (RightLungSound == LeftLungSound) && (RightLungSoundVolume == LeftLungSoundVolume) && (RightLungSound == LungSoundRightAnteriorLower) && (RightLungSound == LungSoundRightAnteriorUpper) && (RightLungSound == LungSoundRightPosteriorLower) && (RightLungSound == LungSoundRightPosteriorUpper) &&
                 (RightLungSoundVolume == LungSoundVolumeRightAnteriorLower) && (RightLungSoundVolume == LungSoundVolumeRightAnteriorUpper) && (RightLungSoundVolume == LungSoundVolumeRightPosteriorLower) && (RightLungSoundVolume == LungSoundVolumeRightPosteriorUpper))
             {
                 SoundsLinked = true;

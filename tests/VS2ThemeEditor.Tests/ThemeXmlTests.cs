@@ -129,6 +129,17 @@ namespace VS2ThemeEditor.Tests
                 Assert.Equal("Normal", type > 1 ? state.LinkedLungSound : state.LeftLungSound);
             }
 
+            // Regions that agree within each side fold only when both sides agree too.
+            foreach (string right in new[] { "Normal", "Wheezes" })
+            {
+                string regions = Param("LungSoundLeft", "Normal") + Param("LungSoundRight", right);
+                foreach (string region in new[] { "AnteriorUpper", "AnteriorLower", "PosteriorUpper", "PosteriorLower" })
+                    regions += Param("LungSoundLeft" + region, "Normal") + Param("LungSoundRight" + region, right);
+                State state = Assert.Single(OpenXml("<Theme name=\"T\" simulator=\"32\"><WaitingStates><State name=\"S\">" + regions + "</State></WaitingStates></Theme>").CurrentTheme.WaitingStates);
+                Assert.Equal(right == "Normal", state.SoundsLinked);
+                Assert.Equal(right == "Normal" ? null : right, state.RightLungSound);
+            }
+
             Theme empty = OpenXml("<Other name=\"T\" simulator=\"20\" />").CurrentTheme;
             Assert.Equal("", empty.Name);
             Assert.Equal(0, empty.SimulatorType);
