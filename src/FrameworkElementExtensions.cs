@@ -54,12 +54,13 @@ namespace VS2ThemeEditor
         {
             // Calculate the position of this element in the parent.
             GeneralTransform transform = frameworkElement.TransformToVisual(scrollViewer);
-            // This is the element's top-left corner in the ScrollViewer's coordinates. Only its X
-            // is used, so the vertical offset stays unchanged.
+            // This is the element's top-left corner in the ScrollViewer's coordinates, that is
+            // relative to the part now scrolled into view. Only its X is used, so the vertical
+            // offset stays unchanged.
             var element = transform.Transform(new Point(0, 0));
 
             // The horizontal-scrolling has to be handled.
-            scrollViewer.ScrollToHorizontalOffset(element.X);
+            scrollViewer.ScrollToHorizontalOffset(scrollViewer.HorizontalOffset + element.X);
         }
     }
 }
