@@ -131,8 +131,8 @@ namespace VS2ThemeEditor
                     else
                     {
                         // A match with no number in parentheses marks the bare name as taken, so
-                        // the next name gets " (1)".
-                        highestcounter = 0;
+                        // the next name gets at least " (1)".
+                        highestcounter = Math.Max(highestcounter, 0);
                     }
                 }
             }
