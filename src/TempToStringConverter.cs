@@ -36,7 +36,7 @@ namespace VS2ThemeEditor
                 double temperatureC = (int)value / 10.0;
                 double temperatureF = ((int)value * 0.18) + 32;
 
-				string result = (parameters.Contains("Full") ? temperatureC.ToString("##.#") + " °C  (" + temperatureF.ToString("##.#") + "°F)" : temperatureC.ToString("##.#")+ " °C");
+				string result = (parameters.Contains("Full") ? temperatureC.ToString("#0.#") + " °C  (" + temperatureF.ToString("#0.#") + "°F)" : temperatureC.ToString("#0.#")+ " °C");
 
 				// Small is how the value is displayed
 				if (parameters.Contains("Small") && parameters.Contains("TPeri"))
