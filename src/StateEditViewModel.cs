@@ -387,7 +387,7 @@ namespace VS2ThemeEditor
                 SliderLargeMove = max / 2 + 1;
             }
 
-            StateValueChanged(null, null);
+            StateValueChanged(null, new PropertyChangedEventArgs("HR"));
 
         }
         /// <summary>
