@@ -79,6 +79,8 @@ namespace VS2ThemeEditor.Model
             // once so a newly assigned list gets its start state marked at once.
             set
             {
+                if (_waitingStates != null)
+                    _waitingStates.CollectionChanged -= WaitingStates_CollectionChanged;
                 _waitingStates = value;
                 this.RaisePropertyChanged("WaitingStates");
 
