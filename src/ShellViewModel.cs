@@ -227,8 +227,9 @@ namespace VS2ThemeEditor
 			FileStream stream = e.Argument as FileStream;
 			var mem = new MemoryStream(100000000);
 			// ZipFile needs a seekable stream to read the archive directory, so the whole file is
-			// copied into memory first and the file stream is closed at the end.
+			// copied into memory first and the file stream is closed once it is copied.
 			stream.CopyTo(mem);	
+			stream.Close();
 			file = new ZipFile(mem);
 			Theme theme = null;
 
@@ -271,8 +272,6 @@ namespace VS2ThemeEditor
 				file.IsStreamOwner = true; // Makes close also shut the underlying stream
 				file.Close(); // Ensure we release resources
 			} 
-			if (stream != null)
-				stream.Close();
 		}
 
 
