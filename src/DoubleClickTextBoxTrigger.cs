@@ -59,6 +59,8 @@ namespace VS2ThemeEditor
 		protected override void OnDetaching()
 		{
 			base.OnDetaching();
+			AssociatedObject.GotFocus -= AssociatedObject_GotFocus;
+			AssociatedObject.LostFocus -= AssociatedObject_LostFocus;
 			AssociatedObject.MouseLeftButtonDown -= OnMouseButtonDown;
 			if (timer.IsEnabled)
 			{

@@ -22,6 +22,7 @@ namespace VS2ThemeEditor
         protected override void OnDetaching()
         {
             AssociatedObject.KeyDown -= OnTextBoxKeyDown;
+            AssociatedObject.GotFocus -= OnFocus;
         }
         
         private void OnFocus(object sender, EventArgs e)
