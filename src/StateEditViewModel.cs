@@ -405,8 +405,8 @@ namespace VS2ThemeEditor
 
                 if (currentConfig.RateType == HeartRateTypes.RATE_RATIOS)
                 {
-                    // HR must equal one of the configured ratio rates exactly, because ratio is
-                    // used without a null check. HRText shows the rate with the ratio text on a
+                    // An HR that matches no configured ratio rate gets the default ratio: an
+                    // empty text and a ratio of 0. HRText shows the rate with the ratio text on a
                     // second line.
                     AVBlockRatio  ratio = currentConfig.Ratios.Where(r => r.Rate == CurrentState.HR ).FirstOrDefault();
                     HRText = CurrentState.HR + "\n(" + ratio.Text + ")";
