@@ -416,30 +416,30 @@ namespace VS2ThemeEditor
         }
 
         /// <summary>
-        /// o1 is the item to copy and o2 the element the command came from. When o2 is not a
-        /// FrameworkElement, or no ListBox ancestor is found, nothing happens.
+        /// item is the item to copy and source the element the command came from. When source is
+        /// not a FrameworkElement, or no ListBox ancestor is found, nothing happens.
         /// </summary>
-        public void DuplicateItemInList(object o1, object o2)
+        public void DuplicateItemInList(object item, object source)
         {
-            FrameworkElement element = o2 as FrameworkElement;
+            FrameworkElement element = source as FrameworkElement;
             if (element == null)
             {
                 return;
             }
-            var table = VisualTreeHelper.GetParent(element);
+            var parent = VisualTreeHelper.GetParent(element);
             // Walks up the visual tree to the nearest ancestor whose type name ends in "ListBox",
             // so that list's ItemsSource is the collection that receives the copy.
-            while (table != null && !(table.GetType().FullName.EndsWith("ListBox")))
+            while (parent != null && !(parent.GetType().FullName.EndsWith("ListBox")))
             {
-                table = VisualTreeHelper.GetParent(table);
+                parent = VisualTreeHelper.GetParent(parent);
             }
-            if (table != null)
+            if (parent != null)
             {
-                ListBox listBox = table as ListBox;
+                ListBox listBox = parent as ListBox;
                 // ItemsSource is handled as dynamic, so Add and the Name property are resolved at
                 // run time on whatever collection and item type are bound.
                 dynamic items = listBox.ItemsSource;
-                dynamic newItem = o1.Clone();
+                dynamic newItem = item.Clone();
                 // The copy's name is adjusted against the existing items before insertion, so it
                 // differs from the original's name.
                 newItem.Name = IncreaseCountOnName(items, newItem.Name);

@@ -15,9 +15,9 @@ namespace VS2ThemeEditor
 
     public partial class ShellViewModel : Screen
     {
-        public void DeleteItemFromList(object o1, object o2)
+        public void DeleteItemFromList(object item, object source)
         {
-            FrameworkElement fe = o2 as FrameworkElement;
+            FrameworkElement fe = source as FrameworkElement;
             if (fe == null)
                 return;
 
@@ -36,7 +36,7 @@ namespace VS2ThemeEditor
             if (parent != null)
             {
                 // We must select the item so that SelectedItem contains the right item - User could be deleting an item not selected
-                (parent as ListBox).SelectedItem = o1;
+                (parent as ListBox).SelectedItem = item;
             }
 
 
@@ -44,7 +44,7 @@ namespace VS2ThemeEditor
 
             System.Windows.Deployment.Current.Dispatcher.BeginInvoke(() =>
             {
-                MessageBoxResult r = MessageBox.Show("Are you sure you want to delete \"" + ((dynamic)o1).Name + "\"?", "Delete element", MessageBoxButton.OKCancel);
+                MessageBoxResult r = MessageBox.Show("Are you sure you want to delete \"" + ((dynamic)item).Name + "\"?", "Delete element", MessageBoxButton.OKCancel);
                 if (MessageBoxResult.OK == r)
                 {
                     // We need to ensure selected item is still available, because we might have made an extra copy along the way
@@ -56,7 +56,7 @@ namespace VS2ThemeEditor
                         int selectedIndex = lb.SelectedIndex;
                         // Dynamic, so any ItemsSource with a Remove method works.
                         dynamic collection = lb.ItemsSource;
-                        collection.Remove((dynamic)o1);
+                        collection.Remove((dynamic)item);
 
                         if (lb.Items.Count > 0)
                         {
@@ -149,14 +149,14 @@ namespace VS2ThemeEditor
         {
             var name = IncreaseCountOnName(CurrentTheme.WaitingStates, "State name");
 
-            State x = new State { Name = name };
+            State state = new State { Name = name };
             // Only the first state added is marked AllNormal.
             if (CurrentTheme.WaitingStates.Count == 0)
             {
-                x.AllNormal = true;
+                state.AllNormal = true;
             }
-            CurrentTheme.WaitingStates.Add(x);
-            CurrentTheme.ActiveWaitingState = x;
+            CurrentTheme.WaitingStates.Add(state);
+            CurrentTheme.ActiveWaitingState = state;
             NotifyOfPropertyChange(() => CanSelectSimulator);
             NotifyOfPropertyChange(() => ShouldShowSimulatorCue);
 
@@ -171,9 +171,9 @@ namespace VS2ThemeEditor
 
         public void AddEventGroup()
         {
-            EventGroup x = new EventGroup { Name = "Category name" };
-            CurrentTheme.EventGroups.Add(x);
-            CurrentTheme.ActiveEventGroup = x;
+            EventGroup group = new EventGroup { Name = "Category name" };
+            CurrentTheme.EventGroups.Add(group);
+            CurrentTheme.ActiveEventGroup = group;
         }
 
         public bool CanAddEvent
@@ -191,8 +191,8 @@ namespace VS2ThemeEditor
             {
                 AddEventGroup();
             }
-            Event x = new Event { Name = "Event name" };
-            CurrentTheme.ActiveEventGroup.Events.Add(x);
+            Event newEvent = new Event { Name = "Event name" };
+            CurrentTheme.ActiveEventGroup.Events.Add(newEvent);
         }
 
         public bool CanAddFavorite
@@ -207,8 +207,8 @@ namespace VS2ThemeEditor
         {
             if (CurrentTheme == null)
                 return;
-            Event x = new Event { Name = "Event name" };
-            CurrentTheme.FavoriteEvents.Events.Add(x);
+            Event favorite = new Event { Name = "Event name" };
+            CurrentTheme.FavoriteEvents.Events.Add(favorite);
         }
     }
 }
