@@ -24,7 +24,7 @@ namespace VS2ThemeEditor
             // Descendants finds Theme elements at any depth, not only the root. Everything below
             // is read from that Theme's direct child sections: WaitingStates, Events, Favorites
             // and Sounds.
-            var things = from t in doc.Descendants("Theme")
+            var themes = from t in doc.Descendants("Theme")
                          select new Theme()
                                     {
                                         // The name attribute is required, and a missing one throws
@@ -335,8 +335,8 @@ namespace VS2ThemeEditor
             // The query is deferred. Count() runs the full projection for every Theme element, so
             // a parse error in any of them throws here. First() then runs the projection again for
             // the first Theme only.
-            if (things.Count() > 0)
-                theme = things.First();
+            if (themes.Count() > 0)
+                theme = themes.First();
 
             // Both conversions run on whichever theme is returned, including the empty default
             // with no states. They run after every state has been read, so they see the final

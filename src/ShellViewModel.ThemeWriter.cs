@@ -22,12 +22,12 @@ namespace VS2ThemeEditor
         private System.Xml.Linq.XDocument ConstructXML(VS2ThemeEditor.Model.Theme a_Theme)
         {
             // No XML declaration is added here; the caller's save or write settings decide it.
-            System.Xml.Linq.XDocument m_XML_doc = new System.Xml.Linq.XDocument();
+            System.Xml.Linq.XDocument doc = new System.Xml.Linq.XDocument();
             // In LINQ to XML a null content argument is skipped, so every "condition ? element :
             // null" below either writes one Parameter or nothing. A waiting state therefore lists
             // only the settings it has. A reader of this file has to treat a missing Parameter as
             // "not set in this state", not as zero or false.
-            System.Xml.Linq.XElement m_Theme = new System.Xml.Linq.XElement("Theme",
+            System.Xml.Linq.XElement themeElement = new System.Xml.Linq.XElement("Theme",
                 new System.Xml.Linq.XAttribute("name", a_Theme.Name),
                 new System.Xml.Linq.XAttribute("simulator", a_Theme.SimulatorType),
                 new System.Xml.Linq.XElement("WaitingStates", from state in a_Theme.WaitingStates
@@ -184,8 +184,8 @@ namespace VS2ThemeEditor
             // The root is attached only after the whole tree is built, so a throw while building
             // leaves no half-filled document. An XDocument accepts only one root element, so
             // nothing else may be added as a second element.
-            m_XML_doc.Add(m_Theme);
-            return m_XML_doc;
+            doc.Add(themeElement);
+            return doc;
 
         }
     }
