@@ -338,7 +338,7 @@ namespace VS2ThemeEditor
 					var file = dialog.OpenFile();
 					dynamic arg = new System.Dynamic.ExpandoObject();
 					
-					arg.Stream = file as Stream;
+					arg.Stream = file;
 					arg.FileName = "theme.xml"; // do not change.
 					arg.Theme = CurrentTheme;
 
@@ -354,7 +354,7 @@ namespace VS2ThemeEditor
 
 		private void SaveThemeToDisk(object sender, DoWorkEventArgs e)
 		{
-			dynamic arg = e.Argument as System.Dynamic.ExpandoObject;
+			dynamic arg = e.Argument;
 			var s = arg.Stream as Stream;
             var fileName = arg.FileName as String;
             var theme = arg.Theme as Theme;
@@ -384,17 +384,17 @@ namespace VS2ThemeEditor
             save.CopyTo(zipStream);
             save.Close();
 			
-			foreach (Sound p in theme.Sounds)
+			foreach (Sound sound in theme.Sounds)
 			{
-				ZipEntry soundEntry = new ZipEntry(ZipEntry.CleanName(p.FileName));
+				ZipEntry soundEntry = new ZipEntry(ZipEntry.CleanName(sound.FileName));
 				soundEntry.DateTime = DateTime.Now;
 
 
-				soundEntry.Size = p.Stream.Length;
+				soundEntry.Size = sound.Stream.Length;
 				zipStream.PutNextEntry(soundEntry);
-				p.Stream.Position = 0;
-				p.Stream.CopyTo(zipStream);
-				p.Stream.Position = 0;
+				sound.Stream.Position = 0;
+				sound.Stream.CopyTo(zipStream);
+				sound.Stream.Position = 0;
 
 			}
             
