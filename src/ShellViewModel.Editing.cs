@@ -378,9 +378,9 @@ namespace VS2ThemeEditor
         /// Raw clips are taken to be 16 kHz, mono, 16-bit PCM; a clip recorded any other way plays
         /// at the wrong speed or pitch.
         /// </summary>
-        private MemoryStream AddWaveHeaderToRawStream(System.IO.MemoryStream _stream)
+        private MemoryStream AddWaveHeaderToRawStream(System.IO.MemoryStream rawStream)
         {
-            List<byte> soundBytes = _stream.ToArray().ToList<Byte>();
+            List<byte> soundBytes = rawStream.ToArray().ToList<Byte>();
             List<byte> dataBytes = new List<byte>();
             dataBytes.AddRange(Encoding.UTF8.GetBytes("data"));
             // The data chunk size is the raw byte count, with no padding. A one-second clip of
