@@ -57,10 +57,10 @@ namespace VS2ThemeEditor
             // This is the element's top-left corner in the ScrollViewer's coordinates, that is
             // relative to the part now scrolled into view. Only its X is used, so the vertical
             // offset stays unchanged.
-            var element = transform.Transform(new Point(0, 0));
+            var position = transform.Transform(new Point(0, 0));
 
             // The horizontal-scrolling has to be handled.
-            scrollViewer.ScrollToHorizontalOffset(scrollViewer.HorizontalOffset + element.X);
+            scrollViewer.ScrollToHorizontalOffset(scrollViewer.HorizontalOffset + position.X);
         }
     }
 }
