@@ -35,9 +35,9 @@ namespace VS2ThemeEditor
                 // This snaps down to the step grid counted from Minimum. With Minimum 0,
                 // SmallChange 5 and 13, this gives 10. Setting Value raises ValueChanged again,
                 // and that pass leaves the value unchanged.
-                double overflow = Math.Floor((e.NewValue - this.AssociatedObject.Minimum) / this.AssociatedObject.SmallChange);
-                overflow = (overflow * this.AssociatedObject.SmallChange) + this.AssociatedObject.Minimum;
-                this.AssociatedObject.Value = Math.Round(overflow);
+                double snapped = Math.Floor((e.NewValue - this.AssociatedObject.Minimum) / this.AssociatedObject.SmallChange);
+                snapped = (snapped * this.AssociatedObject.SmallChange) + this.AssociatedObject.Minimum;
+                this.AssociatedObject.Value = Math.Round(snapped);
             }
             else
             {
