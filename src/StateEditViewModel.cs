@@ -499,15 +499,13 @@ namespace VS2ThemeEditor
             // Properties are looked up on the runtime types of Src and Dest, not on T and Q.
             // Properties missing on Dest or read-only there are skipped. Same-typed values,
             // including references, are shared rather than deep-copied.
-            PropertyInfo[] PIs = Src.GetType().GetProperties();
-            foreach (PropertyInfo PI in PIs)
+            foreach (PropertyInfo srcProp in Src.GetType().GetProperties())
             {
                 // get the matching property by name
-                PropertyInfo destProp = Dest.GetType().GetProperty(PI.Name);
-                object OClone = null;
+                PropertyInfo destProp = Dest.GetType().GetProperty(srcProp.Name);
+                object srcValue = null;
                 if (destProp != null)
                 {
-                    PropertyInfo property = Dest.GetType().GetProperty(PI.Name);
                     // Unboxing to Int32 requires the source value to be int-based. Setting an int
                     // on an enum property this way relies on reflection accepting the underlying
                     // type.
@@ -516,33 +514,33 @@ namespace VS2ThemeEditor
 
                         // Enums
                         // cant copy an int to an enum so handle it here
-                        Int32 i = (Int32)PI.GetValue(Src, null);
-                        if (property.CanWrite)
+                        Int32 i = (Int32)srcProp.GetValue(Src, null);
+                        if (destProp.CanWrite)
                         {
-                            property.SetValue(Dest, i, null);
+                            destProp.SetValue(Dest, i, null);
                         }
 
                     }
-                    else if (destProp.PropertyType == PI.PropertyType)
+                    else if (destProp.PropertyType == srcProp.PropertyType)
                     {
                         // Same property type
-                        OClone = PI.GetValue(Src, null);
-                        if (property.CanWrite)
+                        srcValue = srcProp.GetValue(Src, null);
+                        if (destProp.CanWrite)
                         {
-                            property.SetValue(Dest, OClone, null);
+                            destProp.SetValue(Dest, srcValue, null);
                         }
 
                     }
-                    else if (destProp.PropertyType != PI.PropertyType && !destProp.PropertyType.IsValueType
-                        && !destProp.PropertyType.IsPrimitive && (PI.GetValue(Src, null) != null))
+                    else if (destProp.PropertyType != srcProp.PropertyType && !destProp.PropertyType.IsValueType
+                        && !destProp.PropertyType.IsPrimitive && (srcProp.GetValue(Src, null) != null))
                     {
                         // Different property type
-                        object O = Activator.CreateInstance(destProp.PropertyType);
-                        OClone = PI.GetValue(Src, null);
-                        CopyProperties(OClone, O);
-                        if (property.CanWrite)
+                        object destValue = Activator.CreateInstance(destProp.PropertyType);
+                        srcValue = srcProp.GetValue(Src, null);
+                        CopyProperties(srcValue, destValue);
+                        if (destProp.CanWrite)
                         {
-                            property.SetValue(Dest, O, null);
+                            destProp.SetValue(Dest, destValue, null);
                         }
                     }
 
