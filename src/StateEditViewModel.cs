@@ -254,8 +254,7 @@ namespace VS2ThemeEditor
                 // over HR, SpO2, AirwayObstruction and TongueEdema.
                 if (CurrentState.TheECG == null)
                 {
-                    ECG newECG = new ECG() { ACArtifacts = false, AVBlockRatio = 0, Extrasystole = 0, ExtrasystoleFrequency = 0, MuscularArtifacts = false, Rhythm = "Sinus", VFAmplitude = 0, PEA=false };
-                    CurrentState.TheECG = newECG;
+                    CurrentState.TheECG = new ECG() { ACArtifacts = false, AVBlockRatio = 0, Extrasystole = 0, ExtrasystoleFrequency = 0, MuscularArtifacts = false, Rhythm = "Sinus", VFAmplitude = 0, PEA=false };
                     // Starting at the Sinus minimum keeps HR inside the slider range that
                     // RhythmChanged sets for Sinus.
                     CurrentState.HR = FeatureManager.Instance.GetConfigForRhythm("Sinus").RateMin;
