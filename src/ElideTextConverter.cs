@@ -58,9 +58,7 @@ namespace VS2ThemeEditor
             // that same font.
             TextBlock tb = new TextBlock() { FontFamily = new FontFamily("Ubuntu-R.ttf#Ubuntu"), Text = text };
 
-            FrameworkElement fe = tb;
-
-            return (int)fe.ActualWidth;
+            return (int)tb.ActualWidth;
         }
         #endregion
     }
