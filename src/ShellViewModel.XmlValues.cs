@@ -55,7 +55,7 @@ namespace VS2ThemeEditor
         /// </summary>
         int? GetIntFromBoolIntString(XElement o)
         {
-            var s = o?.Value?.ToString();
+            var s = o?.Value;
             bool tempBool;
             if (bool.TryParse(s, out tempBool))
                 return tempBool ? 1 : 0;
@@ -67,7 +67,7 @@ namespace VS2ThemeEditor
 
         bool? GetBoolFromBoolIntString(XElement o)
         {
-            var s = o?.Value?.ToString();
+            var s = o?.Value;
             bool tempBool;
             if (bool.TryParse(s, out tempBool))
                 return tempBool;
