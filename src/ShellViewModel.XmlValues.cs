@@ -11,7 +11,7 @@ using VS2ThemeEditor.Model;
 
 namespace VS2ThemeEditor
 {
-    public partial class ShellViewModel : global::Caliburn.Micro.Screen
+    public partial class ShellViewModel : Screen
     {
         private ObservableCollection<T> CollectionFromList<T>(List<T> a_List)
         {
