@@ -30,9 +30,9 @@ namespace VS2ThemeEditor
                 if (parameter == null) return null;
 
                 bNull = true;
-                foreach (string pp in listOfPropsToCheck)
+                foreach (string propertyName in listOfPropsToCheck)
                 {
-                    PropertyInfo pi = value.GetType().GetProperty(pp);
+                    PropertyInfo pi = value.GetType().GetProperty(propertyName);
                     if (pi != null && pi.GetValue(value, null) != null)
                     {
                         bNull = false;
