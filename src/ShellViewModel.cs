@@ -241,10 +241,10 @@ namespace VS2ThemeEditor
 				// theme, so with several XML entries the last one read wins.
 				if (entry.Name.EndsWith(".xml"))
 				{
-					ThemeFile fl = new ThemeFile();
-					fl.Name = entry.Name;
-					fl.Document = XDocument.Load(zipStream);
-					theme = ReadThemeFromDocument(fl.Document);
+					ThemeFile themeFile = new ThemeFile();
+					themeFile.Name = entry.Name;
+					themeFile.Document = XDocument.Load(zipStream);
+					theme = ReadThemeFromDocument(themeFile.Document);
 				}
 			}
 				
