@@ -20,7 +20,7 @@ namespace VS2ThemeEditor.Model {
         /// Null until both artifact flags are known; e.g. AC false and muscular false give true,
         /// and either one true gives false. Has no setter or change notice of its own.
         /// </summary>
-        public bool? NoArtifacts { get { if (!_muscularArtifacts.HasValue || !_acArtifacts.HasValue) return null; return new bool?(!_muscularArtifacts.Value && !_acArtifacts.Value); } }
+        public bool? NoArtifacts { get { if (!_muscularArtifacts.HasValue || !_acArtifacts.HasValue) return null; return !_muscularArtifacts.Value && !_acArtifacts.Value; } }
         public int? AVBlockRatio { get { return _avblockRatio; } set { if (_avblockRatio == value) return; _avblockRatio = value; RaisePropertyChanged("AVBlockRatio"); } }
         int? _avblockRatio;
         public int? VFAmplitude { get { return _vfAmplitude; } set { if (_vfAmplitude == value) return; _vfAmplitude = value; RaisePropertyChanged("VFAmplitude"); } }
